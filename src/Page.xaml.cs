@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Browser;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Ink;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+
+namespace DaumNFlickr
+{
+    public partial class Page : UserControl
+    {
+        List<DCApi> _listDaum;
+        Dictionary<string, DCApi> _dicImage;
+
+        public Page()
+        {
+            InitializeComponent();
+
+            this.txtInput.KeyUp += txtInput_KeyUp;
+        }
+
+        private void txtInput_KeyUp(object sender, KeyEventArgs e)
+        {
+            // A search runs only on Enter, and the list is cleared first so titles from an earlier
+            // search never mix with new ones.
+            if (e.Key == Key.Enter)
+            {
+                this.listImage.Items.Clear();
+
+                if (radioDaum.IsChecked == true)
+                {
+                    Daum daum = new Daum();
+                    // The query is URL-encoded twice before being placed in the request address.
+                    daum.GetPhotosAsync(HttpUtility.UrlEncode(HttpUtility.UrlEncode(txtInput.Text)));
+                    // The handler is attached after the request starts; this relies on the
+                    // download completing asynchronously, after this method returns.
+                    daum.CommandDefinitionLoaded += daum_CommandDefinitionLoaded;
+                }
+            }
+        }
+
+        void daum_CommandDefinitionLoaded(object sender, System.EventArgs e)
+        {
+            _listDaum = (sender as Daum).GetList();
+            _dicImage = (sender as Daum).GetDic();
+
+            foreach (DCApi item in _listDaum)
+            {
+                this.listImage.Items.Add(item.Title);
+            }
+        }
+
+        private void listImage_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Clearing the list raises SelectionChanged with nothing added, so there is nothing to
+            // show.
+            if (e.AddedItems.Count == 0) return;
+
+            // The list holds only titles, so the picture is found by looking the title up in the
+            // dictionary.
+            this.imageResult.Source = _dicImage[e.AddedItems[0].ToString()].PhotoSource;
+        }
+    }
+}
