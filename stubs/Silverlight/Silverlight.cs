@@ -42,7 +42,10 @@ namespace System.Windows
         static readonly XName XamlName = XName.Get("Name", "http://schemas.microsoft.com/winfx/2006/xaml");
 
         public event EventHandler<StartupEventArgs> Startup;
+        // Nothing here unloads the plug-in, so Exit is never raised.
+#pragma warning disable CS0067
         public event EventHandler Exit;
+#pragma warning restore CS0067
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
         public UIElement RootVisual { get; set; }
