@@ -38,6 +38,12 @@ namespace DaumNFlickr
                     // download completing asynchronously, after this method returns.
                     daum.CommandDefinitionLoaded += daum_CommandDefinitionLoaded;
                 }
+                else if (radioFlickr.IsChecked == true)
+                {
+                    Flickr flickr = new Flickr();
+                    flickr.GetPhotosAsync(txtInput.Text);
+                    flickr.CommandDefinitionLoaded += flickr_CommandDefinitionLoaded;
+                }
             }
         }
 
@@ -49,6 +55,18 @@ namespace DaumNFlickr
             foreach (DCApi item in _listDaum)
             {
                 this.listImage.Items.Add(item.Title);
+            }
+        }
+
+        void flickr_CommandDefinitionLoaded(object sender, System.EventArgs e)
+        {
+            // Flickr's photos have no title, so each is listed and looked up by its address.
+            _dicImage = new Dictionary<string, DCApi>();
+
+            foreach (DCApi item in (sender as Flickr).GetList())
+            {
+                _dicImage[item.UrlPath] = item;
+                this.listImage.Items.Add(item.UrlPath);
             }
         }
 

@@ -72,7 +72,7 @@ public class Tests
     public void OnlyEnterWithASourceCheckedStartsASearch()
     {
         Start();
-        Assert.Empty(Search(null, "flower").Items);
+        Assert.Empty(Search(null, "2").Items);
         Assert.Empty(Search(page.radioDaum, "flower", Key.A).Items);
     }
 
@@ -82,5 +82,23 @@ public class Tests
         Start();
         Assert.Empty(Search(page.radioDaum, " ").Items);
         Assert.Equal("", browser.ToString());
+    }
+
+    [Fact]
+    public void FlickrListsTheNewestPhotosAndShowsThePicked()
+    {
+        Start();
+        ListBox list = Search(page.radioFlickr, "2");
+        Assert.Equal(new object[] { "http://farm5.static.flickr.com/105/5005_a4b5c6.jpg", "http://farm4.static.flickr.com/104/5004_d1e2f3.jpg" }, list.Items);
+
+        list.SelectedItem = list.Items[1];
+        Assert.Equal(list.Items[1], Shown());
+    }
+
+    [Fact]
+    public void FlickrWithNoNumberListsNothing()
+    {
+        Start();
+        Assert.Empty(Search(page.radioFlickr, "two").Items);
     }
 }
