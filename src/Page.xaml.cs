@@ -13,6 +13,7 @@ namespace DaumNFlickr
     {
         List<DCApi> _listDaum;
         Dictionary<string, DCApi> _dicImage;
+        object _search;
 
         public Page()
         {
@@ -32,8 +33,8 @@ namespace DaumNFlickr
                 if (radioDaum.IsChecked == true)
                 {
                     Daum daum = new Daum();
-                    // The query is URL-encoded twice before being placed in the request address.
-                    daum.GetPhotosAsync(HttpUtility.UrlEncode(HttpUtility.UrlEncode(txtInput.Text)));
+                    _search = daum;
+                    daum.GetPhotosAsync(HttpUtility.UrlEncode(txtInput.Text));
                     // The handler is attached after the request starts; this relies on the
                     // download completing asynchronously, after this method returns.
                     daum.CommandDefinitionLoaded += daum_CommandDefinitionLoaded;
@@ -41,6 +42,7 @@ namespace DaumNFlickr
                 else if (radioFlickr.IsChecked == true)
                 {
                     Flickr flickr = new Flickr();
+                    _search = flickr;
                     flickr.GetPhotosAsync(txtInput.Text);
                     flickr.CommandDefinitionLoaded += flickr_CommandDefinitionLoaded;
                 }
@@ -49,6 +51,8 @@ namespace DaumNFlickr
 
         void daum_CommandDefinitionLoaded(object sender, System.EventArgs e)
         {
+            // A search that a later Enter replaced lists nothing.
+            if (sender != _search) return;
             _listDaum = (sender as Daum).GetList();
             _dicImage = (sender as Daum).GetDic();
 
@@ -60,6 +64,7 @@ namespace DaumNFlickr
 
         void flickr_CommandDefinitionLoaded(object sender, System.EventArgs e)
         {
+            if (sender != _search) return;
             // Flickr's photos have no title, so each is listed and looked up by its address.
             _dicImage = new Dictionary<string, DCApi>();
 

@@ -66,6 +66,8 @@ public class Tests
 
         list.SelectedItem = "Field of Flowers";
         Assert.Equal("http://farm3.static.flickr.com/103/5003_a7b8c9.jpg", Shown());
+
+        Assert.Equal(new object[] { "Old stone bridge" }, Search(page.radioDaum, "stone bridge").Items);
     }
 
     [Fact]

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using System.Web;
 using System.Xml.Linq;
 
 namespace PhotoServer
@@ -38,8 +37,7 @@ namespace PhotoServer
         static void Answer(HttpListenerContext context)
         {
             string path = context.Request.Url.AbsolutePath;
-            // Page encodes the words twice, so they are decoded once more after the query string.
-            string words = HttpUtility.UrlDecode(context.Request.QueryString["q"] ?? "");
+            string words = context.Request.QueryString["q"] ?? "";
             int count;
             XElement answer = null;
             context.Response.StatusCode = 400;
