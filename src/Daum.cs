@@ -12,7 +12,7 @@ namespace DaumNFlickr
     /// </summary>
     public class Daum
     {
-        public event EventHandler CommandDefinitionLoaded;
+        public event EventHandler PhotosLoaded;
 
         public void GetPhotosAsync(string question)
         {
@@ -51,17 +51,17 @@ namespace DaumNFlickr
             // The dictionary is never cleared, so a reused instance would keep titles from earlier
             // searches.
             _listPhoto = listPhoto.ToList();
-            OnCommandDefinitionLoaded();
+            OnPhotosLoaded();
         }
 
         private Dictionary<string, DCApi> _dicImage = new Dictionary<string, DCApi>();
         private List<DCApi> _listPhoto;
 
-        private void OnCommandDefinitionLoaded()
+        private void OnPhotosLoaded()
         {
-            if (CommandDefinitionLoaded != null)
+            if (PhotosLoaded != null)
             {
-                CommandDefinitionLoaded(this, null);
+                PhotosLoaded(this, null);
             }
         }
 

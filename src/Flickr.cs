@@ -14,7 +14,7 @@ namespace DaumNFlickr
     {
         List<DCApi> _listPhoto;
 
-        public event EventHandler CommandDefinitionLoaded;
+        public event EventHandler PhotosLoaded;
 
         public void GetPhotosAsync(string paramList)
         {
@@ -47,14 +47,14 @@ namespace DaumNFlickr
                 });
 
             _listPhoto = listPhoto.ToList();
-            OnCommandDefinitionLoaded();
+            OnPhotosLoaded();
         }
 
-        private void OnCommandDefinitionLoaded()
+        private void OnPhotosLoaded()
         {
-            if (CommandDefinitionLoaded != null)
+            if (PhotosLoaded != null)
             {
-                CommandDefinitionLoaded(this, null);
+                PhotosLoaded(this, null);
             }
         }
 

@@ -37,19 +37,19 @@ namespace DaumNFlickr
                     daum.GetPhotosAsync(HttpUtility.UrlEncode(txtInput.Text));
                     // The handler is attached after the request starts; this relies on the
                     // download completing asynchronously, after this method returns.
-                    daum.CommandDefinitionLoaded += daum_CommandDefinitionLoaded;
+                    daum.PhotosLoaded += daum_PhotosLoaded;
                 }
                 else if (radioFlickr.IsChecked == true)
                 {
                     Flickr flickr = new Flickr();
                     _search = flickr;
                     flickr.GetPhotosAsync(txtInput.Text);
-                    flickr.CommandDefinitionLoaded += flickr_CommandDefinitionLoaded;
+                    flickr.PhotosLoaded += flickr_PhotosLoaded;
                 }
             }
         }
 
-        void daum_CommandDefinitionLoaded(object sender, System.EventArgs e)
+        void daum_PhotosLoaded(object sender, System.EventArgs e)
         {
             // A search that a later Enter replaced lists nothing.
             if (sender != _search) return;
@@ -62,7 +62,7 @@ namespace DaumNFlickr
             }
         }
 
-        void flickr_CommandDefinitionLoaded(object sender, System.EventArgs e)
+        void flickr_PhotosLoaded(object sender, System.EventArgs e)
         {
             if (sender != _search) return;
             // Flickr's photos have no title, so each is listed and looked up by its address.
