@@ -18,7 +18,7 @@ namespace DaumNFlickr
         {
             string reqURL = string.Format("http://apis.daum.net/search/image?apikey=YOUR_DAUM_API_KEY&q={0}&output=xml", question);
 
-            Uri uri = new Uri(reqURL.ToString());
+            Uri uri = new Uri(reqURL);
             WebClient webClient = new WebClient();
             webClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(webClient_DownloadStringCompleted);
             webClient.DownloadStringAsync(uri);

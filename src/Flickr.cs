@@ -16,11 +16,11 @@ namespace DaumNFlickr
 
         public event EventHandler PhotosLoaded;
 
-        public void GetPhotosAsync(string paramList)
+        public void GetPhotosAsync(string perPage)
         {
             // The argument fills per_page, the number of photos asked for, not a search query.
-            string reqURL = string.Format("http://api.flickr.com/services/rest/?method=flickr.photos.getRecent&api_key=YOUR_FLICKR_API_KEY&per_page={0}", paramList);
-            Uri uri = new Uri(reqURL.ToString());
+            string reqURL = string.Format("http://api.flickr.com/services/rest/?method=flickr.photos.getRecent&api_key=YOUR_FLICKR_API_KEY&per_page={0}", perPage);
+            Uri uri = new Uri(reqURL);
             WebClient webClient = new WebClient();
             webClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(webClient_DownloadStringCompleted);
             webClient.DownloadStringAsync(uri);
